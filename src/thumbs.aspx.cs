@@ -15,7 +15,7 @@ namespace ThumbsDbViewer {
             InitializeComponent();
         }
         private void Page_Load(object sender, System.EventArgs e) {
-            string strPath = Server.MapPath(".") + @"\thumbs.db";
+            string strPath = Server.MapPath(".") + @"/thumbs.db";
             if (System.IO.File.Exists(strPath)) {
                 ThumbDBLib.ThumbDB tdb = new ThumbDBLib.ThumbDB(strPath);
                 if ((Request.QueryString["thumb"] != null)) {
@@ -32,7 +32,7 @@ namespace ThumbsDbViewer {
                     int i = 0;
                     while ((i < arrList.Length)) {
                         string s = arrList[i];
-                        if (System.IO.File.Exists(Server.MapPath(".") + @"\" + s)) {
+                        if (System.IO.File.Exists(Server.MapPath(".") + @"/" + s)) {
                             System.Web.UI.WebControls.Image imgThumb = new System.Web.UI.WebControls.Image();
                             imgThumb.ImageUrl = "thumbs.aspx?thumb=" + Server.UrlEncode(s);
                             imgThumb.ImageAlign = System.Web.UI.WebControls.ImageAlign.Top;
